@@ -83,8 +83,7 @@ public class AdController
 	}
 	public static int GetJiFen(){
 		
-		// Each helper asks the native side to update its score but returns 0 itself, so this sum
-		// is always 0.
+		// Each helper returns the points that its wall hands over.
 		int chukongJiFen = GetChuKongJiFen ();
 		int youmiJiFen = GetYouMiJiFen ();
 		int adJiFen = Get360JiFen();
@@ -235,7 +234,7 @@ public class AdController
 		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
-		currentActivity.Call("updateChuKongJiFenWallScore","hello world");
+		jifen = currentActivity.Call<int>("updateChuKongJiFenWallScore","hello world");
 		return jifen;
 	}
 
@@ -244,7 +243,7 @@ public class AdController
 		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
-		currentActivity.Call("updateYoumiJiFenWallScore","hello world");
+		jifen = currentActivity.Call<int>("updateYoumiJiFenWallScore","hello world");
 		return jifen;
 	}
 
@@ -253,7 +252,7 @@ public class AdController
 		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
-		currentActivity.Call("update360JiFenWallScore","hello world");
+		jifen = currentActivity.Call<int>("update360JiFenWallScore","hello world");
 		return jifen;
 	}
 
@@ -490,8 +489,7 @@ public class AdController
 	}
 
 	/// <summary>
-	/// Adds the gathered points to the saved total; with GetJiFen returning 0 this leaves the total
-	/// unchanged.
+	/// Adds the points that the walls hand over to the saved total.
 	/// </summary>
 	public static void refreshJiFen(){
 
