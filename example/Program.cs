@@ -20,10 +20,9 @@ class Program
 		while (!UnityPlayer.calls.Contains ("exitGame") && (line = Console.ReadLine ()) != null) {
 			line = line.Trim ();
 			Time.time = (float)clock.Elapsed.TotalSeconds;
-			KeyCode key;
 			MethodInfo method = typeof (AdController).GetMethod (line, BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-			if (Enum.IsDefined (typeof (KeyCode), line) && Enum.TryParse (line, out key))
-				Input.releasedKey = key;
+			if (Enum.IsDefined (typeof (KeyCode), line))
+				Input.releasedKey = Enum.Parse<KeyCode> (line);
 			else if (method != null) {
 				object result = method.Invoke (null, null);
 				if (method.ReturnType != typeof (void))
