@@ -189,7 +189,7 @@ public class AdController
 	static void ShowChuKongInterAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		// The string argument is passed through to the native method as it is.
 		currentActivity.Call("showChuKongInterstitialAd","hello world");
 	}
@@ -197,35 +197,35 @@ public class AdController
 	static void ShowYoumiInterAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("showYoumiInterstitialAd","hello world");
 	}
 
 	static void Show360InterAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("show360InterstitialAd","hello world");
 	}
 
 	static void ShowChuKongSplashAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("showChuKongSplashAd","hello world");
 	}
 
 	static void ShowYoumiSplashAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("showYoumiSplashAd","hello world");
 	}
 
 	static void Show360SplashAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("show360SplashAd","hello world");
 	}
 
@@ -233,7 +233,7 @@ public class AdController
 		
 		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		jifen = currentActivity.Call<int>("updateChuKongJiFenWallScore","hello world");
 		return jifen;
 	}
@@ -242,7 +242,7 @@ public class AdController
 			
 		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		jifen = currentActivity.Call<int>("updateYoumiJiFenWallScore","hello world");
 		return jifen;
 	}
@@ -251,7 +251,7 @@ public class AdController
 
 		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		jifen = currentActivity.Call<int>("update360JiFenWallScore","hello world");
 		return jifen;
 	}
@@ -259,28 +259,28 @@ public class AdController
 	static void ShowChuKongJiFenWallAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("showChuKongJiFenAd","hello world");
 	}
 
 	static void ShowYouMiJiFenWallAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("showYoumiJiFenAd","hello world");
 	}
 
 	static void Show360JiFenWallAdvertise(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("show360JiFenAd","hello world");
 	}
 
 	static void updateNetworkStatus(){
 		
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		// Blocking call into Java; its result is cached in isNetworkConnected until the next
 		// check.
 		isNetworkConnected = currentActivity.Call<bool>("isNetworkConnected");
@@ -288,13 +288,13 @@ public class AdController
 
 	public static void ExitGame(){
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("exitGame");
 	}
 
 	public static void ConnectServer(){
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity=(AndroidJavaObject)unity.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call<bool>("connectServer");
 	}
 
