@@ -231,29 +231,23 @@ public class AdController
 
 	static int GetChuKongJiFen(){
 		
-		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
-		jifen = currentActivity.Call<int>("updateChuKongJiFenWallScore","hello world");
-		return jifen;
+		return currentActivity.Call<int>("updateChuKongJiFenWallScore","hello world");
 	}
 
 	static int GetYouMiJiFen(){
 			
-		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
-		jifen = currentActivity.Call<int>("updateYoumiJiFenWallScore","hello world");
-		return jifen;
+		return currentActivity.Call<int>("updateYoumiJiFenWallScore","hello world");
 	}
 
 	static int Get360JiFen(){
 
-		int jifen = 0;
 		AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity=unity.GetStatic<AndroidJavaObject>("currentActivity");
-		jifen = currentActivity.Call<int>("update360JiFenWallScore","hello world");
-		return jifen;
+		return currentActivity.Call<int>("update360JiFenWallScore","hello world");
 	}
 
 	static void ShowChuKongJiFenWallAdvertise(){
